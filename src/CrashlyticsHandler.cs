@@ -85,7 +85,7 @@ public class CrashlyticsHandler : MonoBehaviour
     /// <summary>
     /// The parameter hides the static field, so the calls below use only the caller's dictionary.
     /// </summary>
-    public static void TrackCustomEvent(string eventName, Dictionary<string, object> customAttributes)
+    public static void TrackCustomEvent(string eventName, Dictionary<string, object> customAttributes = null)
     {
         // A null dictionary selects the overloads that take no attributes.
         if (customAttributes != null)

@@ -224,6 +224,7 @@ public class GamePlayController : MonoBehaviour
 		TouchCheckFOrShooting ();
 		TapToAttack ();
 		ApplyingForceTOArrow ();
+		TimerReduce ();
 	}
 
 	#region TapBetweenIdleAndFire
