@@ -35,6 +35,7 @@ namespace UnityEngine
             now = 0; frame = 0; loading = false;
             Time.deltaTime = 0f;
             Input.touch = null; Input.down = Input.up = false; Input.key = KeyCode.None;
+            global::IronSource.Agent.Reset();
         }
 
         /// <summary>Objects made until EndLoad are woken together, after their fields are set, as a scene load does.</summary>
