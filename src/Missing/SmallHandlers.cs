@@ -83,6 +83,7 @@ public class MenuHandler : MonoBehaviour
 public class PlayerDetailsPanel : MonoBehaviour
 {
 	public static PlayerDetailsPanel Instance;
+	public GameObject Panel;
 
 	void Awake ()
 	{
@@ -91,7 +92,7 @@ public class PlayerDetailsPanel : MonoBehaviour
 
 	public void Open ()
 	{
-		gameObject.SetActive (true);
+		Panel.SetActive (true);
 	}
 }
 
