@@ -92,6 +92,10 @@ public static class Host
 	/// <summary>What a button, event trigger or animation event does: calls the method on the object's scripts.</summary>
 	static void Tap (GameObject go, string method, string arg)
 	{
+		if (!go.activeInHierarchy || go.GetComponent<Button> () is Button button && !button.interactable) {
+			Console.WriteLine (go.name + " cannot be tapped now");
+			return;
+		}
 		object value = arg == null ? null : int.TryParse (arg, out int i) ? (object)i : arg;
 		foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour> ()) {
 			if (arg == null ? EngineHost.Send (b, method) : EngineHost.Send (b, method, value))
@@ -107,6 +111,8 @@ public static class Host
 			s += ", text \"" + t.text + "\"";
 		if (go.GetComponent<TextMesh> () is TextMesh m)
 			s += ", text \"" + m.text + "\"";
+		if (go.GetComponent<Button> () is Button b)
+			s += b.interactable ? ", interactable" : ", not interactable";
 		if (go.GetComponent<Image> () is Image im)
 			s += ", fill " + im.fillAmount.ToString (CultureInfo.InvariantCulture);
 		return s;
