@@ -49,8 +49,8 @@ public static class IntroMenuScenes
 		ad.AddComponent<MenuAdHandler> ().menuAdBg = ad.AddComponent<Image> ();
 	}
 
-	/// <summary>The ad, analytics and store handlers and the audio both scenes reach through their instances.</summary>
-	static void Services ()
+	/// <summary>The ad, analytics and store handlers and the audio the scenes reach through their instances.</summary>
+	public static void Services ()
 	{
 		AdsManager ads = Host.Make ("AdsManager").AddComponent<AdsManager> ();
 		ads.IronSourceId = "IRONSOURCE_APP_KEY";

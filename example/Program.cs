@@ -45,6 +45,14 @@ public static class Host
 	{
 		EngineHost.Reset ();
 		PlayerPrefs.DeleteAll ();
+		// the player's saved game from earlier play: PREFS="key=value;..." (whole numbers as ints)
+		foreach (string entry in (Environment.GetEnvironmentVariable ("PREFS") ?? "").Split (';', StringSplitOptions.RemoveEmptyEntries)) {
+			string[] kv = entry.Split ('=', 2);
+			if (int.TryParse (kv [1], out int n))
+				PlayerPrefs.SetInt (kv [0], n);
+			else
+				PlayerPrefs.SetString (kv [0], kv [1]);
+		}
 		EngineHost.BeginLoad ();
 		scenes [scene] ();
 		EngineHost.EndLoad ();

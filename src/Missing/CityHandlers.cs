@@ -2,6 +2,7 @@
  * City scene handlers: sounds, the pop-up switchboard, the player state and the zone time lock.
  */
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -94,7 +95,7 @@ namespace LockSystem
 			string stored = PlayerPrefs.GetString ("ZoneUnlockTime_" + zone, "");
 			if (stored == "")
 				return TimeSpan.Zero;
-			return new DateTime (long.Parse (stored)) - DateTime.Now;
+			return DateTime.Parse (stored, CultureInfo.InvariantCulture) - DateTime.Now;
 		}
 
 		public bool IsZoneUnlocked (ZoneType zone)
