@@ -1,0 +1,49 @@
+// The archery jobs: a drawn and released shot, the countdown's own shot, and the quality tier.
+using System;
+using UnityEngine.UI;
+using Xunit;
+
+public class ArcheryTests
+{
+	/// <summary>A fresh start of the archery scene: no arrow of an earlier run is still flying.</summary>
+	static string Archery (params string[] commands)
+	{
+		StaticVariables.mb_IsArrowMoving = false;
+		return Play.Run ("archery", commands);
+	}
+
+	static string Score () => Host.Find ("ScoreText").GetComponent<Text> ().text;
+
+	[Fact]
+	public void ReleasedShotStrikesTheBoardAndScores ()
+	{
+		string output = Archery ("wait 0.1", "touch 960 300", "tap GamePlay Setpos", "wait 0.5", "drag 980 300", "lift", "wait 3");
+		Assert.Contains ("plays once ArrowRelease", output);
+		Assert.Contains ("plays once ArrowHit", output);
+		Assert.Equal ("10", Score ());
+	}
+
+	[Fact]
+	public void CountdownShootsByItself ()
+	{
+		Archery ("wait 0.1", "touch 960 300", "tap GamePlay Setpos", "wait 9");
+		Assert.Equal ("", Score ());
+		Assert.Contains ("plays once ArrowRelease", Play.Run (null, "wait 2"));
+		Play.Run (null, "wait 1");
+		Assert.Equal ("10", Score ());
+	}
+
+	[Theory]
+	[InlineData ("256", 0)]
+	[InlineData ("1024", 3)]
+	[InlineData ("4096", 5)]
+	public void QualityTierFollowsGraphicsMemory (string mb, int level)
+	{
+		Environment.SetEnvironmentVariable ("GRAPHICS_MEMORY_MB", mb);
+		try {
+			Assert.StartsWith ("[quality] level " + level + Environment.NewLine, Archery ());
+		} finally {
+			Environment.SetEnvironmentVariable ("GRAPHICS_MEMORY_MB", null);
+		}
+	}
+}
