@@ -34,6 +34,33 @@ public class ArcheryTests
 	}
 
 	[Theory]
+	[InlineData (-1500, 340f)]
+	[InlineData (1500, 20f)]
+	public void AimIsClampedToTwentyDegrees (int dx, float yaw)
+	{
+		Archery ("wait 0.1", "touch 960 300", "tap GamePlay Setpos", "drag " + (960 + dx) + " 300", "wait 1");
+		Assert.Equal (yaw, Host.Find ("PlayerFinal").transform.eulerAngles.y, 2);
+	}
+
+	[Theory]
+	[InlineData (eModeDifficulty.Easy, 0f, 0.5f)]
+	[InlineData (eModeDifficulty.Medium, 1f, 2.2f)]
+	[InlineData (eModeDifficulty.Hard, 2.5f, 3.5f)]
+	[InlineData (eModeDifficulty.VeryHard, 5f, 7.5f)]
+	public void TimeBasedWindFollowsTheDifficulty (eModeDifficulty difficulty, float min, float max)
+	{
+		StaticVariables.mGameMode = eGameMode.TimeBased;
+		StaticVariables.mModeDifficulty = difficulty;
+		try {
+			Archery ("wait 0.1");
+			Assert.InRange (float.Parse (Host.Find ("WindPowerText").GetComponent<Text> ().text, System.Globalization.CultureInfo.InvariantCulture), min, max);
+		} finally {
+			StaticVariables.mGameMode = eGameMode.CareerLevel;
+			StaticVariables.mModeDifficulty = eModeDifficulty.Easy;
+		}
+	}
+
+	[Theory]
 	[InlineData ("256", 0)]
 	[InlineData ("1024", 3)]
 	[InlineData ("4096", 5)]
