@@ -80,7 +80,7 @@ public static class CityScene
 
 		AfterRamp ramp = Host.Make ("AfterRamp").AddComponent<AfterRamp> ();
 		ramp.TotalCashText = Host.Label ("TotalCash", hud);
-		ramp.TotalCashText.text = CostsManager.GetAvaliableCash ().ToString ();
+		ramp.UpdateTotalCash ();
 		ramp.SpecialButton = Host.Make ("SpecialButton", hud);
 		ramp.SpecialButton.AddComponent<Button> ();
 		ramp.RepairCarHelp = Host.Make ("RepairCarHelp", hud);
@@ -104,9 +104,7 @@ public static class CityScene
 		FightClubTriggerPlayer club = Zone ("FightClub", 60f).AddComponent<FightClubTriggerPlayer> ();
 		club.TimerText = Host.Make ("ClubTimer", club.gameObject).AddComponent<TextMesh> ();
 		RepairTrigger repair = Zone ("RepairZone", 80f).AddComponent<RepairTrigger> ();
-		repair.SmokeParticle = Parts (repair.gameObject, "Smoke");
-		foreach (GameObject smoke in repair.SmokeParticle)
-			smoke.SetActive (false);
+		repair.SmokeParticle = Parts (repair.gameObject, "Smoke", false);
 		RoomTrigger room = Zone ("Room", 100f).AddComponent<RoomTrigger> ();
 		room.Objs = new[] { Host.Make ("RoomLight", room.gameObject) };
 		Zone ("Room2", 120f).AddComponent<RoomTriggers> ();
@@ -160,6 +158,6 @@ public static class CityScene
 		return go;
 	}
 
-	static GameObject[] Parts (GameObject parent, string prefix) =>
-		new[] { Host.Make (prefix + "Part1", parent), Host.Make (prefix + "Part2", parent) };
+	static GameObject[] Parts (GameObject parent, string prefix, bool active = true) =>
+		new[] { Host.Make (prefix + "Part1", parent, active), Host.Make (prefix + "Part2", parent, active) };
 }

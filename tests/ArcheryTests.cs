@@ -66,11 +66,6 @@ public class ArcheryTests
 	[InlineData ("4096", 5)]
 	public void QualityTierFollowsGraphicsMemory (string mb, int level)
 	{
-		Environment.SetEnvironmentVariable ("GRAPHICS_MEMORY_MB", mb);
-		try {
-			Assert.StartsWith ("[quality] level " + level + Environment.NewLine, Archery ());
-		} finally {
-			Environment.SetEnvironmentVariable ("GRAPHICS_MEMORY_MB", null);
-		}
+		Assert.StartsWith ("[quality] level " + level + Environment.NewLine, Play.RunWith ("GRAPHICS_MEMORY_MB", mb, "archery"));
 	}
 }

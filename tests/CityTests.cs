@@ -9,14 +9,9 @@ public class CityTests
 	/// <summary>Loads the city over a saved game (the start's PREFS setting) and runs the commands.</summary>
 	static string City (string prefs, params string[] commands)
 	{
-		Environment.SetEnvironmentVariable ("PREFS", prefs);
 		FightClubTriggerPlayer.PlayerIn = false;
 		GoalTrigger.BallCount = 0;
-		try {
-			return Play.Run ("city", commands);
-		} finally {
-			Environment.SetEnvironmentVariable ("PREFS", null);
-		}
+		return Play.RunWith ("PREFS", prefs, "city", commands);
 	}
 
 	static bool Active (string name) => Host.Find (name).activeInHierarchy;

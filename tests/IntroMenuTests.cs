@@ -31,14 +31,9 @@ public class IntroMenuTests
 	[InlineData ("Nobody")]
 	public void IntroShowsOnlyTheChosenHerosAssets (string hero)
 	{
-		Environment.SetEnvironmentVariable ("HERO", hero);
-		try {
-			string shown = Play.Run ("intro", "show SpiderLady", "show BlueJaintBackdrop", "show RockMan");
-			foreach (string h in new[] { "SpiderLady", "BlueJaint", "RockMan" })
-				Assert.Equal (h == hero, shown.Contains (h + (h == "BlueJaint" ? "Backdrop" : "") + ": active"));
-		} finally {
-			Environment.SetEnvironmentVariable ("HERO", null);
-		}
+		string shown = Play.RunWith ("HERO", hero, "intro", "show SpiderLady", "show BlueJaintBackdrop", "show RockMan");
+		foreach (string h in new[] { "SpiderLady", "BlueJaint", "RockMan" })
+			Assert.Equal (h == hero, shown.Contains (h + (h == "BlueJaint" ? "Backdrop" : "") + ": active"));
 	}
 
 	[Fact]

@@ -20,4 +20,15 @@ static class Play
 		}
 		return output.ToString ();
 	}
+
+	/// <summary>Runs as Run does with one of the start's settings (environment variables), then clears it.</summary>
+	public static string RunWith (string setting, string value, string scene, params string[] commands)
+	{
+		Environment.SetEnvironmentVariable (setting, value);
+		try {
+			return Run (scene, commands);
+		} finally {
+			Environment.SetEnvironmentVariable (setting, null);
+		}
+	}
 }
