@@ -2,6 +2,7 @@
 // The archer stands at the origin looking down +z; the first target board is 30 units ahead, a
 // wall behind it catches misses, and a wood stand, a deer and a balloon stand aside (move them
 // in front to try those hits).
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,6 +12,14 @@ public static class ArcheryScene
 {
 	public static void Build ()
 	{
+		// what the menus choose before this scene (they are not part of these scripts): the
+		// settings MODE, DIFFICULTY, TUTORIAL=1, BOW and ARROW (1 to 3)
+		StaticVariables.mGameMode = Choice ("MODE", eGameMode.CareerLevel);
+		StaticVariables.mModeDifficulty = Choice ("DIFFICULTY", eModeDifficulty.Easy);
+		StaticVariables.isTutorialMode = Environment.GetEnvironmentVariable ("TUTORIAL") == "1";
+		StaticVariables.iSelectedBows = int.Parse (Environment.GetEnvironmentVariable ("BOW") ?? "1");
+		StaticVariables.iSelectedArrows = int.Parse (Environment.GetEnvironmentVariable ("ARROW") ?? "1");
+
 		// PlayerFinal > Archer: animator, bow and arrow variants, aiming camera, dummy arrow
 		GameObject final = Host.Make ("PlayerFinal");
 		GameObject archer = Host.Make ("Archer", final);
@@ -92,6 +101,8 @@ public static class ArcheryScene
 		Host.Make ("Quality").AddComponent<QualitySettingsInGame> ();
 		Host.Make ("FPS").AddComponent<FPSDisplay> ();
 	}
+
+	static T Choice<T> (string setting, T value) where T : struct => Enum.TryParse (Environment.GetEnvironmentVariable (setting), out T chosen) ? chosen : value;
 
 	static GameObject Solid (string name, string tag, Vector3 position, Vector3 scale, GameObject parent)
 	{

@@ -115,6 +115,10 @@ public static class Host
 	public static string Show (GameObject go)
 	{
 		string s = go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + go.transform.position;
+		if (!go.transform.eulerAngles.Equals (Vector3.zero))
+			s += ", rotation " + go.transform.eulerAngles;
+		if (go.GetComponent<AudioSource> () is AudioSource a)
+			s += ", volume " + a.volume.ToString ("0.00", CultureInfo.InvariantCulture);
 		if (go.GetComponent<Text> () is Text t)
 			s += ", text \"" + t.text + "\"";
 		if (go.GetComponent<TextMesh> () is TextMesh m)

@@ -11,7 +11,7 @@ public class CityTests
 	{
 		FightClubTriggerPlayer.PlayerIn = false;
 		GoalTrigger.BallCount = 0;
-		return Play.RunWith ("PREFS", prefs, "city", commands);
+		return Play.RunWith ("PREFS=" + prefs, "city", commands);
 	}
 
 	static bool Active (string name) => Host.Find (name).activeInHierarchy;

@@ -31,7 +31,7 @@ public class IntroMenuTests
 	[InlineData ("Nobody")]
 	public void IntroShowsOnlyTheChosenHerosAssets (string hero)
 	{
-		string shown = Play.RunWith ("HERO", hero, "intro", "show SpiderLady", "show BlueJaintBackdrop", "show RockMan");
+		string shown = Play.RunWith ("HERO=" + hero, "intro", "show SpiderLady", "show BlueJaintBackdrop", "show RockMan");
 		foreach (string h in new[] { "SpiderLady", "BlueJaint", "RockMan" })
 			Assert.Equal (h == hero, shown.Contains (h + (h == "BlueJaint" ? "Backdrop" : "") + ": active"));
 	}

@@ -1,6 +1,7 @@
 // Drives a scene through the start's own commands, and catches what the game prints.
 using System;
 using System.IO;
+using System.Linq;
 
 static class Play
 {
@@ -21,14 +22,17 @@ static class Play
 		return output.ToString ();
 	}
 
-	/// <summary>Runs as Run does with one of the start's settings (environment variables), then clears it.</summary>
-	public static string RunWith (string setting, string value, string scene, params string[] commands)
+	/// <summary>Runs as Run does with the start's settings (environment variables, "NAME=value ..."), then clears them.</summary>
+	public static string RunWith (string settings, string scene, params string[] commands)
 	{
-		Environment.SetEnvironmentVariable (setting, value);
+		string[][] pairs = settings.Split (' ', StringSplitOptions.RemoveEmptyEntries).Select (p => p.Split ('=', 2)).ToArray ();
+		foreach (string[] p in pairs)
+			Environment.SetEnvironmentVariable (p [0], p [1]);
 		try {
 			return Run (scene, commands);
 		} finally {
-			Environment.SetEnvironmentVariable (setting, null);
+			foreach (string[] p in pairs)
+				Environment.SetEnvironmentVariable (p [0], null);
 		}
 	}
 }

@@ -61,6 +61,8 @@ public class LevelManagerScript : MonoBehaviour
 {
 	public static LevelManagerScript Instance;
 	public List<GameObject> Targets;
+	// the hit target stays up while the arrow sticks in it, until the next bow is ready
+	public float changeDelay = 1.25f;
 
 	void Awake ()
 	{
@@ -69,6 +71,12 @@ public class LevelManagerScript : MonoBehaviour
 
 	public void TargetChanging (GameObject target)
 	{
+		StartCoroutine (ChangingAfterDelay (target));
+	}
+
+	IEnumerator ChangingAfterDelay (GameObject target)
+	{
+		yield return new WaitForSeconds (changeDelay);
 		target.SetActive (false);
 		int next = Targets.IndexOf (target) + 1;
 		if (next > 0 && next < Targets.Count)
