@@ -71,6 +71,7 @@ public static class CityScene
 		for (int i = 0; i < 5; i++) {
 			levels.LevelStrips [i] = Host.Make ("Level" + (i + 1), ui.FightClubLevels);
 			levels.FightNowButtons [i] = Host.Make ("FightButton" + (i + 1), levels.LevelStrips [i]).AddComponent<Button> ();
+			Host.OnClick [levels.FightNowButtons [i].gameObject] = levels;
 			levels.TimerObject [i] = Host.Make ("Timer" + (i + 1), levels.LevelStrips [i]);
 			levels.TimerTexts [i] = Host.Label ("TimerText" + (i + 1), levels.TimerObject [i]);
 		}

@@ -20,6 +20,7 @@ public static class IntroMenuScenes
 		Host.Label ("SkipText", skip).text = "SKIP";
 		IntroSetUp intro = Host.Make ("IntroSetUp").AddComponent<IntroSetUp> ();
 		intro.SkipButton = skip;
+		Host.OnClick [skip] = intro;
 		intro.Loading = Host.Make ("Loading", canvas);
 		intro.UnlockAllTxt = Host.Label ("UnlockAllText", canvas);
 		GameObject[][] assets = heroes.Select (h => new[] { Host.Make (h, null, false), Host.Make (h + "Backdrop", null, false) }).ToArray ();

@@ -14,6 +14,9 @@ public static class Host
 {
 	public const float Frame = 1f / 60f;
 
+	/// <summary>The script each button's OnClick points at in the scene.</summary>
+	public static readonly Dictionary<GameObject, MonoBehaviour> OnClick = new Dictionary<GameObject, MonoBehaviour> ();
+
 	static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
 	{
 		{ "archery", ArcheryScene.Build },
@@ -97,7 +100,8 @@ public static class Host
 		return go;
 	}
 
-	/// <summary>What a button, event trigger or animation event does: calls the method on the object's scripts.</summary>
+	/// <summary>What a button, event trigger or animation event does: calls the method on the object's scripts,
+	/// else on the script its OnClick points at.</summary>
 	static void Tap (GameObject go, string method, string arg)
 	{
 		if (!go.activeInHierarchy || go.GetComponent<Button> () is Button button && !button.interactable) {
@@ -105,7 +109,10 @@ public static class Host
 			return;
 		}
 		object value = arg == null ? null : int.TryParse (arg, out int i) ? (object)i : arg;
-		foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour> ()) {
+		IEnumerable<MonoBehaviour> scripts = go.GetComponents<MonoBehaviour> ();
+		if (OnClick.TryGetValue (go, out MonoBehaviour handler))
+			scripts = scripts.Append (handler);
+		foreach (MonoBehaviour b in scripts) {
 			if (arg == null ? EngineHost.Send (b, method) : EngineHost.Send (b, method, value))
 				return;
 		}

@@ -123,14 +123,16 @@ public class CityTests
 	[InlineData ("2999-01-01T00:00:00", 1, false)]
 	public void LockedZoneShowsTheTimerOnTheNewestLevel (string unlockAt, int unlocked, bool timer)
 	{
-		City ("Unlckd_Levels=" + unlocked + ";ZoneUnlockTime_FightClub=" + unlockAt + ";PlayerProgress={\"isZoneUnlockedAlready\":[true],\"FightClubUnlock\":1}",
-			"move TpsPlayer 60 0 0");
+		string output = City ("Unlckd_Levels=" + unlocked + ";ZoneUnlockTime_FightClub=" + unlockAt + ";PlayerProgress={\"isZoneUnlockedAlready\":[true],\"FightClubUnlock\":1}",
+			"move TpsPlayer 60 0 0", "tap FightButton" + unlocked + " OnFightClick " + unlocked);
 		Assert.True (Active ("FightClubLevels"));
 		Assert.Equal (timer, Active ("Timer" + unlocked));
 		Assert.Equal (!timer, Host.Find ("FightButton" + unlocked).GetComponent<Button> ().interactable);
 		if (timer)
 			Assert.Matches (@"^\d+:\d\d:\d\d$", Host.Find ("TimerText" + unlocked).GetComponent<Text> ().text);
 		Assert.False (Active ("Level" + (unlocked + 1)));
+		Assert.Equal (timer, output.Contains ("FightButton" + unlocked + " cannot be tapped now"));
+		Assert.Equal (!timer, output.Contains ("[scene] loads FightingScene"));
 	}
 
 	[Fact]

@@ -51,8 +51,8 @@ public class IntroMenuTests
 	[Fact]
 	public void SkipShowsLoadingAndLoadsTheCity ()
 	{
-		string output = Play.Run ("intro", "show Loading", "wait 10", "tap IntroSetUp OnSkipClick", "show Loading");
-		Assert.Contains ("Loading: inactive", output);
+		string output = Play.Run ("intro", "tap SkipButton OnSkipClick", "show Loading", "wait 10", "tap SkipButton OnSkipClick", "show Loading");
+		Assert.Contains ("SkipButton cannot be tapped now" + Environment.NewLine + "Loading: inactive", output);
 		Assert.Contains ("[answers] OnSkipClickInSuperheroZone", output);
 		Assert.Contains ("[UnityAnalytics] OnSkipClickInSuperheroZone", output);
 		Assert.Contains ("[scene] loads City _PlayerCust", output);
