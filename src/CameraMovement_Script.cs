@@ -46,7 +46,7 @@ public class CameraMovement_Script : MonoBehaviour {
 		MbSetpos = true;
 		// Holds local Euler angles rather than a position; drift targets are offsets around them.
 		mvStartPos = MyCameraObj.transform.localEulerAngles;
-		StartCoroutine (FloatingEffectforBow (0.5f));
+		Mycorotutine = StartCoroutine (FloatingEffectforBow (0.5f));
 	}
 	
 	private IEnumerator FloatingEffectforBow(float Delay)

@@ -17,7 +17,7 @@ public class DrugDealerTrigger : MonoBehaviour
 
     void OnTriggerEnter(Collider Col)
     {
-        if (Col.gameObject.transform.root.tag == "Player" || Col.gameObject.transform.root.tag == "Tps")
+        if ((Col.gameObject.transform.root.tag == "Player" || Col.gameObject.transform.root.tag == "Tps") && standRoutine == null)
         {
             standRoutine = StartCoroutine(StandTime());
         }

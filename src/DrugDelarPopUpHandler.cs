@@ -29,12 +29,11 @@ public class DrugDelarPopUpHandler : MonoBehaviour
         //Buy Option from Map
         if (CostsManager.GetAvaliableCash() >= 1000)
         {
-            // The map marker is disabled and the cash deducted whenever the player has 1000 or
-            // more, even when the counter below is not 8; in that case the pop-up stays open.
-            AfterRamp.instance.DrugDealer.GetComponent<MapMarker>().isActive = false;
-            CostsManager.DeductCash(1000);
+            // When the counter is not 8, nothing is charged and the pop-up stays open.
             if (AdsManager._PlayerprogressRef.MissionsCount == 8)
             {
+                AfterRamp.instance.DrugDealer.GetComponent<MapMarker>().isActive = false;
+                CostsManager.DeductCash(1000);
                 AdsManager._PlayerprogressRef.MissionsCount++;
                 AdsManager.SaveData();
                 // Disabling the dealer's child collider stops the stand timer from reopening this

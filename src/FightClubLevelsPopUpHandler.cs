@@ -69,8 +69,10 @@ public class FightClubLevelsPopUpHandler : MonoBehaviour
             {
                 LevelStrips[i].SetActive(false);
             }
-            // Every timer starts hidden; the lock check below may show one again.
+            // Every timer starts hidden and every Fight button enabled; the lock check below may
+            // show one timer and disable its button again.
             TimerObject[i].SetActive(false);
+            FightNowButtons[i].interactable = true;
         }
 
         // For example, with 5 levels unlocked and the zone locked, strip index 4 (level 5) shows

@@ -22,8 +22,9 @@ public class FightClubTriggerPlayer : MonoBehaviour
     }
     void OnTriggerEnter(Collider C)
     {
-        // This zone bookkeeping runs for any collider that enters, before the player tag check
-        // below.
+        // Only the player on foot, whose root is tagged "Tps", is handled.
+        if (C.transform.root.tag != "Tps")
+            return;
         if (!AdsManager._PlayerprogressRef.isZoneUnlockedAlready[0])
         {
             AdsManager._PlayerprogressRef.isZoneUnlockedAlready[0] = true;

@@ -68,7 +68,7 @@ public class FinalCameraAngle : MonoBehaviour
 
     void OnTriggerEnter(Collider Col)
     {
-        if (Col.gameObject.transform.root.gameObject.tag == "Player")
+        if (Col.gameObject.transform.root.gameObject.tag == "Player" && TempObj == null)
         {
             TempObj = Col.gameObject;
             Rigidbody RealCar = TempObj.transform.root.GetComponent<Rigidbody>();

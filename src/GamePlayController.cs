@@ -486,8 +486,8 @@ public class GamePlayController : MonoBehaviour
 		Debug.Log ("Target Obj ::" + TargetBoard.name);
 		// Measured once at start from the player's starting position.
 		mfTotalDistace = Vector3.Distance (TargetBoard.transform.position, goPlayer.transform.position);
-		Debug.Log ("Target DIS ::" + ZoomingDistance);
 		ZoomingDistance = mfTotalDistace / 3f;
+		Debug.Log ("Target DIS ::" + ZoomingDistance);
 	}
 
 	// THIS FUNCTION IS BEING CALLED ON UI BUTTON Click

@@ -1,8 +1,8 @@
 /*
  * Starts the ironSource SDK with rewarded video and interstitial units and connects its
- * rewarded-video events. A finished or rewarded video sets a flag. The rewarded event reports
- * success to AdsManager at once. When the app resumes from pause, AdsManager is told again if the
- * flag is set, and the flag is then cleared.
+ * rewarded-video events. A finished video sets a flag. The rewarded event reports success to
+ * AdsManager at once and clears the flag. When the app resumes from pause, AdsManager is told if the
+ * flag is still set, and the flag is then cleared.
  */
 using UnityEngine;
 
@@ -65,14 +65,13 @@ public class IronSourceHandler : MonoBehaviour
     }
     void RewardedVideoAdEndedEvent()
     {
-        // The ended and rewarded events both set this flag, and OnApplicationPause reads and
-        // clears it.
+        // The ended event sets this flag, and the rewarded event and OnApplicationPause clear it.
         videoWatchedSuceesfully = true;
         Debug.Log("Reached Here......................RewardedVideoAdEndedEvent");
     }
     void RewardedVideoAdRewardedEvent(IronSourcePlacement ssp)
     {
-        videoWatchedSuceesfully = true;
+        videoWatchedSuceesfully = false;
         Debug.Log("Reached Here......................RewardedVideoAdRewardedEvent");
         //Show Video Code.....Reward
         AdsManager.Instance.VideoRewardSuccess();

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 public class RepairTrigger : MonoBehaviour {
     public GameObject[] SmokeParticle;
     /// <summary>
-    /// Root object of the last player collider to enter; the routine repairs this car.
+    /// Root object of the player collider that started the routine; the routine repairs this car.
     /// </summary>
     GameObject T;
     Vector3 V1, V2;
@@ -21,7 +21,7 @@ public class RepairTrigger : MonoBehaviour {
         
 	}
      void OnTriggerEnter(Collider col) {
-        if (col.gameObject.transform.root.tag == "Player") { 
+        if (col.gameObject.transform.root.tag == "Player" && standRoutine == null) { 
             T= col.gameObject.transform.root.gameObject;
             standRoutine = StartCoroutine(CarStandTime());
         }

@@ -34,8 +34,13 @@ public class SoundsHandler : MonoBehaviour
 
 	void Awake ()
 	{
+		// A later copy, as when its scene loads again, removes itself and the kept one plays on.
+		if (Instance != null && Instance != this) {
+			Destroy (gameObject);
+			return;
+		}
 		Instance = this;
-		// Keeps this object when scenes load, so Awake in a later copy replaces Instance.
+		// Keeps this object when scenes load.
 		DontDestroyOnLoad (this);
 		SetSoundOnAwake ();
 	}
@@ -135,7 +140,7 @@ public class SoundsHandler : MonoBehaviour
 			}
 		case eEffectSoundSource.LevelFailResume:
 			{
-				PlayLevelFail ();
+				PlayLevelFailResume ();
 				break;
 			}
 		case eEffectSoundSource.LevelComplete:

@@ -208,6 +208,12 @@ public class ArcheryTests
 			string output = Play.Run (null, "tap Sounds ChangeMusicState", "tap Sounds ChangeSoundState", "touch 960 300");
 			Assert.Equal (0f, music.volume);
 			Assert.Contains ("ArrowPull at volume 0", output);
+			// the scene loaded again: its copy of the handler goes, the kept one still controls the music
+			SoundsHandler kept = SoundsHandler.Instance;
+			UnityEngine.Object.Instantiate (kept.gameObject);
+			Play.Run (null, "tap Sounds ChangeMusicState");
+			Assert.Same (kept, SoundsHandler.Instance);
+			Assert.Single (EngineHost.Objects, o => o.name == "Sounds");
 		} finally {
 			StaticVariables.iMusicStatus = StaticVariables.iSoundStatus = 1;
 		}

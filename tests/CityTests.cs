@@ -34,7 +34,10 @@ public class CityTests
 	[Fact]
 	public void DrugDealerOpensAfterStandingTwoSeconds ()
 	{
-		City ("TotalCash=1500", "move TpsPlayer 40 0 0", "wait 1.5", "move TpsPlayer 0 0 -30", "wait 2");
+		City ("TotalCash=1500");
+		GameObject player = Host.Find ("TpsPlayer");
+		Host.Make ("TpsFeet", player.transform.position, player).AddComponent<BoxCollider> ();
+		Play.Run (null, "move TpsPlayer 40 0 0", "wait 1.5", "move TpsPlayer 0 0 -30", "wait 2");
 		Assert.False (Active ("DrugDealerPopUp"));
 		Assert.Contains ("text \"1500\"", Play.Run (null, "move C7(Clone) 40 0 0", "wait 2", "show DealerCash"));
 		Assert.True (Active ("DrugDealerPopUp"));
@@ -57,7 +60,7 @@ public class CityTests
 
 	[Theory]
 	[InlineData ("TotalCash=999;PlayerProgress={\"MissionsCount\":8}", 999, 8)]
-	[InlineData ("TotalCash=1500;PlayerProgress={\"MissionsCount\":7}", 500, 7)]
+	[InlineData ("TotalCash=1500;PlayerProgress={\"MissionsCount\":7}", 1500, 7)]
 	public void DealerPopUpStaysOpenWithoutEnoughCashOrAtAnotherMission (string prefs, int cash, int mission)
 	{
 		City (prefs, "move TpsPlayer 40 0 0", "wait 2", "tap DrugDealerPopUp OnBuyClick");
@@ -65,6 +68,7 @@ public class CityTests
 		Assert.Equal (mission, AdsManager._PlayerprogressRef.MissionsCount);
 		Assert.True (Active ("DrugDealerPopUp"));
 		Assert.False (Active ("TaskComplete"));
+		Assert.True (Host.Find ("DrugDealer").GetComponent<MapMarker> ().isActive);
 	}
 
 	[Fact]
@@ -136,9 +140,22 @@ public class CityTests
 	}
 
 	[Fact]
+	public void LevelListOpensOnlyForThePlayerAndReopensWithTheLockOver ()
+	{
+		City ("Unlckd_Levels=3;ZoneUnlockTime_FightClub=2999-01-01T00:00:00;PlayerProgress={\"isZoneUnlockedAlready\":[true],\"FightClubUnlock\":1}", "move Ball1 60 0 0");
+		Assert.False (Active ("FightClubLevels"));
+		Play.Run (null, "move TpsPlayer 60 0 0", "tap FightClubLevels OffThisGameObj", "move TpsPlayer 0 0 -30");
+		PlayerPrefs.SetString ("ZoneUnlockTime_FightClub", "2000-01-01T00:00:00");
+		Assert.Contains ("[scene] loads FightingScene", Play.Run (null, "move TpsPlayer 60 0 0", "tap FightButton3 OnFightClick 3"));
+	}
+
+	[Fact]
 	public void RepairZoneRestoresTheCarAfterSmoke ()
 	{
-		City (null, "move C7(Clone) 80 0 0", "wait 1", "move C7(Clone) 0 0 -20", "wait 4");
+		City (null);
+		GameObject car = Host.Find ("C7(Clone)");
+		Host.Make ("Wheels", car.transform.position, car).AddComponent<BoxCollider> ();
+		Play.Run (null, "move C7(Clone) 80 0 0", "wait 1", "move C7(Clone) 0 0 -20", "wait 4");
 		Assert.True (Active ("RepairCarHelp"));
 		Play.Run (null, "move C7(Clone) 80 0 0", "wait 2");
 		Assert.True (Active ("SmokePart1"));

@@ -139,13 +139,12 @@ public class IntroMenuTests
 	}
 
 	[Fact]
-	public void RewardedVideoReportsOnTheEventAndOnceOnResume ()
+	public void RewardedVideoReportsOnceOnTheEventAndNotAgainOnResume ()
 	{
 		string output = Play.Run ("menu", "tap AdsManager ShowRewardedVideo 0");
 		int rewarded = output.IndexOf ("RewardedVideoAdRewardedEvent");
-		Assert.Equal (2, Count (output, "Video reward granted: None"));
+		Assert.Equal (1, Count (output, "Video reward granted: None"));
 		Assert.Contains ("Video reward granted", output.Substring (rewarded, output.IndexOf ("RewardedVideoAdClosedEvent") - rewarded));
-		Assert.Contains ("Video reward granted", output.Substring (output.IndexOf ("RewardedVideoAdClosedEvent")));
 		Assert.Equal (0, CostsManager.GetAvaliableCash ());
 		Assert.Equal ("", Capture (() => EngineHost.SendToAll ("OnApplicationPause", false)));
 	}

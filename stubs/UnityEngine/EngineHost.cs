@@ -27,9 +27,10 @@ namespace UnityEngine
         /// <summary>All objects of the scene, active or not.</summary>
         public static IEnumerable<GameObject> Objects => objects.Where(o => !o.isAsset);
 
-        /// <summary>Empties the scene and the engine state, as a fresh start of the player.</summary>
+        /// <summary>Empties the scene and the engine state, as a fresh start of the player: earlier objects are gone.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in objects.ToArray()) MarkDestroyed(go);
             objects.Clear(); invokes.Clear(); coroutines.Clear(); destroys.Clear(); Exceptions.Clear();
             Physics.contacts.Clear();
             now = 0; frame = 0; loading = false;
