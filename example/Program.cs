@@ -47,6 +47,7 @@ public static class Host
 	public static void Load (string scene)
 	{
 		EngineHost.Reset ();
+		OnClick.Clear ();
 		PlayerPrefs.DeleteAll ();
 		// the player's saved game from earlier play: PREFS="key=value;..." (whole numbers as ints)
 		foreach (string entry in (Environment.GetEnvironmentVariable ("PREFS") ?? "").Split (';', StringSplitOptions.RemoveEmptyEntries)) {
