@@ -47,7 +47,7 @@ public class ArrowBehaviuor : MonoBehaviour {
 				SoundsHandler.Instance.OnPlayEffect (eEffectSoundSource.ArrowHit);
 			}
 			DeactivateParticle ();
-			GameObject hitParticleObj = (GameObject)Instantiate (_hitParticle);
+			GameObject hitParticleObj = Instantiate (_hitParticle);
 			hitParticleObj.transform.position = gameObject.transform.position;
 			Destroy (hitParticleObj , 0.5f);
 			gameObject.name = "OldArrow";
@@ -75,7 +75,7 @@ public class ArrowBehaviuor : MonoBehaviour {
 				else {
 					col.gameObject.GetComponent <MeshRenderer>().enabled = false;
 				}
-				GameObject goSplash = (GameObject)Instantiate (_goGiftSplash);
+				GameObject goSplash = Instantiate (_goGiftSplash);
 				goSplash.transform.position = col.transform.position + new Vector3 (0 , -1f , 0 );	
 				// The coroutine re-shows renderers after 2s only if the object still exists;
 				// outside time-based mode it is destroyed at 1.26s, so the restore only takes
@@ -102,7 +102,7 @@ public class ArrowBehaviuor : MonoBehaviour {
 					Destroy (col.gameObject.transform.GetChild (0).gameObject, 0.3f);
 				} else {
 					col.gameObject.GetComponent <MeshRenderer>().enabled = false;
-					GameObject goSplash = (GameObject)Instantiate (_goGiftSplash);
+					GameObject goSplash = Instantiate (_goGiftSplash);
 					goSplash.transform.position = col.transform.position + new Vector3 (0, -1f, 0);
 					Destroy (col.gameObject, 1.26f);
 					Destroy (goSplash , 1.25f);
@@ -115,7 +115,7 @@ public class ArrowBehaviuor : MonoBehaviour {
 				SoundsHandler.Instance.OnPlayEffect (eEffectSoundSource.ArrowHit);
 			}
 			DeactivateParticle ();
-			GameObject hitParticleObj = (GameObject)Instantiate (_hitParticle);
+			GameObject hitParticleObj = Instantiate (_hitParticle);
 			hitParticleObj.transform.position = gameObject.transform.position;
 			Destroy (hitParticleObj , 0.5f);
 			gameObject.name = "OldArrow";
@@ -128,7 +128,7 @@ public class ArrowBehaviuor : MonoBehaviour {
 				SoundsHandler.Instance.OnPlayEffect (eEffectSoundSource.ArrowHit);
 			}
 			DeactivateParticle ();
-			GameObject hitParticleObj = (GameObject)Instantiate (_hitParticle);
+			GameObject hitParticleObj = Instantiate (_hitParticle);
 			hitParticleObj.transform.position = gameObject.transform.position;
 			Destroy (hitParticleObj , 0.5f);
 			gameObject.name = "OldArrow";
@@ -147,7 +147,7 @@ public class ArrowBehaviuor : MonoBehaviour {
 		if (col.gameObject.transform.childCount > 0) {
 			GamePlayController.Instance.ScoreCalcluation (col.gameObject.transform.GetChild (0).gameObject, this.gameObject, col.collider.tag);
 		} else {
-			GamePlayController.Instance.ScoreCalcluation (col.gameObject.gameObject, this.gameObject, col.collider.tag);			
+			GamePlayController.Instance.ScoreCalcluation (col.gameObject, this.gameObject, col.collider.tag);			
 		}
 		// Kinematic stops physics, so the arrow stays stuck where it landed.
 		GetComponent <Rigidbody>().isKinematic = true;

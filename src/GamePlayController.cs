@@ -632,8 +632,7 @@ public class GamePlayController : MonoBehaviour
 	}
 	void TimerGamePlay ()
 	{
-		float temp2 = 1 * Time.deltaTime;
-		GameplayTime -= ((int)temp2) * 60;
+		GameplayTime -= ((int)Time.deltaTime) * 60;
 
 		// For example, 125 seconds shows as "02 : 05".
 		int Min = (int)(GameplayTime / 60f);

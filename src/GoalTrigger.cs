@@ -33,9 +33,9 @@ public class GoalTrigger : MonoBehaviour {
         }
     }
 
-    public IEnumerator BallOff(GameObject Ga) {
+    public IEnumerator BallOff(GameObject ball) {
         yield return new WaitForSeconds(0.8f);
-        Ga.SetActive(false);
+        ball.SetActive(false);
     }
     public void OnTaskComplete()
     {

@@ -35,7 +35,7 @@ public class IntroSetUp : MonoBehaviour {
         SelectSuperHero();
         Invoke("SkipOn", 10);
         // Falls back to BUY when no string has been saved under that product id.
-        UnlockAllTxt.text= PlayerPrefs.GetString((AdsManager.Instance.productIds[15].id).ToString(), "BUY");
+        UnlockAllTxt.text= PlayerPrefs.GetString(AdsManager.Instance.productIds[15].id, "BUY");
         Audio.instance.HeavyBreathAudioSo.clip = null;
 	}	
     public void SkipOn() {

@@ -1,4 +1,4 @@
-// The archery jobs: drawing, aiming and shooting, each kind of hit, the shot's cameras, the HUD's
+// The archery game: drawing, aiming and shooting, each kind of hit, the shot's cameras, the HUD's
 // wind and timer, the menus' choices (mode, tutorial, bow and arrow), sounds, quality and FPS.
 using System;
 using System.Globalization;

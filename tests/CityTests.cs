@@ -1,4 +1,4 @@
-// The city jobs: triggers, pop-ups, the fight club and its time lock, and the scene's small parts.
+// The open city: triggers, pop-ups, the fight club and its time lock, and the scene's small parts.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// The intro and menu jobs, the ad, analytics and store services, and the small helpers.
+// The intro and menu scenes, the ad, analytics and store services, and the small helpers.
 using System;
 using System.Linq;
 using ExitGames.Client.GUI;
